@@ -1,5 +1,4 @@
 using TormeLix.Models;
-using TormeLix.Models.Selena;
 using TormeLix.ViewModels;
 using TormeLix.ViewModels.Common;
 using System;

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace SetupUICommonStylesLib.CustomControls
 {
-    class FocusChangeExtension
+    public class FocusChangeExtension
     {
         #region 공용함수
 

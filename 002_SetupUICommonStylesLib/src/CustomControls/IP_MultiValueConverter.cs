@@ -6,7 +6,7 @@ using SetupUICommonStylesLib.ViewModels.SubViewModels;
 
 namespace SetupUICommonStylesLib.CustomControls
 {
-    class IPAddrFrameMultiValueConverter : IMultiValueConverter
+    public class IPAddrFrameMultiValueConverter : IMultiValueConverter
     {
         /// <summary>
         /// Expects four bools, and any true one turns the frame to MainBrushInApp. A null or

@@ -152,6 +152,9 @@ namespace SetupUICommonStylesLib.MsgWindows
             //关闭，还原blur效果
             Window.GetWindow(parameter as DependencyObject).Hide();
 
+            // The help page given to GetInfo opens in the default browser.
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(HelpPageURI));
+
             // Hiding first lets the owner's content cover be cleared before the window goes away,
             // matching the OK path.
             Window.GetWindow(parameter as DependencyObject).Close();

@@ -1,21 +1,9 @@
-using System.ComponentModel;
-
 namespace TormeLix.ViewModels.Common
 {
-    public class BaseViewModel : INotifyPropertyChanged //  Model基类，实现属性通知接口
+    /// <summary>
+    /// The setup's name for the library's NotificationObject, the base of its view models.
+    /// </summary>
+    public class BaseViewModel : SetupUICommonStylesLib.Common.NotificationObject
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        /// <summary>
-        /// Raised only when there is a subscriber. The name must match the bound property name
-        /// exactly, or the view never refreshes.
-        /// </summary>
-        public void RaisePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
-                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-            }
-        }
     }
 }
