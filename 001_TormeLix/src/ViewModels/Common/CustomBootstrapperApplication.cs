@@ -17,6 +17,9 @@ using TormeLix.Models;
 using TormeLix.Views;
 using TormeLix.Views.Resources.UserControls;
 
+// Tells Burn's managed host which class to create.
+[assembly: BootstrapperApplication(typeof(TormeLix.ViewModels.Common.CustomBootstrapperApplication))]
+
 namespace TormeLix.ViewModels.Common
 {
     /// <summary>
