@@ -38,7 +38,9 @@ namespace TormeLix.Views
         #region 构造函数
         public MainWindow()
         {
-            
+            // The XAML compiler takes no nested class as an element, so the pages' converter is
+            // added before the XAML that reads it as a StaticResource.
+            this.Resources.Add("BooleanToVisibilityConverter", new BooleanToVisibilityConverter());
             this.InitializeComponent();
          
             this.DataContext = InstallViewModel.GetViewModel();
