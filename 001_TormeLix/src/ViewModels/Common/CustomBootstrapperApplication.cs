@@ -284,6 +284,9 @@ namespace TormeLix.ViewModels.Common
                     // Passive mode always runs as an upgrade, so DetectPackageComplete plans
                     // Install at once without waiting for the user.
                     executionMode = ExecutionMode.Upgrade;
+                    // The install page's model hands the folder to Burn, also once the main window
+                    // makes its pages.
+                    InstallPageViewModel.GetViewModel().InstallFolder = installFolder;
                     this.WireUpEventHandlers();
                 }
 
