@@ -39,12 +39,20 @@ namespace TormeLix.Models
         #region 安装目录
 
         /// <summary>
+        /// HKLM in the OS's own view, where the packages write, also from this 32-bit process.
+        /// </summary>
+        private static RegistryKey OpenLocalMachine()
+        {
+            return RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
+        }
+
+        /// <summary>
         /// The installed program's folder: the value InstallFolder of HKLM\SOFTWARE\Elmevik\
-        /// programName, in the OS's own registry view. Empty when the program isn't installed.
+        /// programName. Empty when the program isn't installed.
         /// </summary>
         public static string GetInstallFolderFromRegistry()
         {
-            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32))
+            using (RegistryKey baseKey = OpenLocalMachine())
             using (RegistryKey key = baseKey.OpenSubKey(@"SOFTWARE\Elmevik\" + programName))
             {
                 return key == null ? string.Empty : (key.GetValue("InstallFolder") as string ?? string.Empty);
@@ -58,14 +66,13 @@ namespace TormeLix.Models
         public static bool CheckDiskSpace(string folder, out string msg)
         {
             DriveInfo drive = new DriveInfo(Path.GetPathRoot(folder));
-            long freeMB = drive.AvailableFreeSpace / 1024 / 1024;
-            long requiredMB = requiredDiskSpace / 1024 / 1024;
+            long freeSpace = drive.AvailableFreeSpace;
 
             msg = string.Empty;
-            if (drive.AvailableFreeSpace >= requiredDiskSpace)
+            if (freeSpace >= requiredDiskSpace)
                 return true;
 
-            msg = string.Format("{0} {1} MB < {2} MB. ", drive.Name, freeMB, requiredMB);
+            msg = string.Format("{0} {1} MB < {2} MB. ", drive.Name, freeSpace / 1024 / 1024, requiredDiskSpace / 1024 / 1024);
             return false;
         }
 
@@ -83,7 +90,7 @@ namespace TormeLix.Models
             if (Environment.OSVersion.Platform != PlatformID.Win32NT || version.Major != 6 || version.Minor != 1)
                 return true;
 
-            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32))
+            using (RegistryKey baseKey = OpenLocalMachine())
             using (RegistryKey packages = baseKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Component Based Servicing\Packages"))
             {
                 return packages != null && packages.GetSubKeyNames().Any(name => name.StartsWith("Package_for_KB3033929", StringComparison.OrdinalIgnoreCase));
