@@ -254,6 +254,8 @@ namespace TormeLix.ViewModels.Common
                     {
                         Engine.Log(LogLevel.Error, "No install path!!! ");
                         BootstrapperApplicationModel.GetBootstrapperAppModel().Exit(0);
+
+                        return;
                     }
                 }
 
