@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Data;
 
 namespace TormeLix.Views.HelpClass
@@ -9,10 +10,9 @@ namespace TormeLix.Views.HelpClass
             object parameter,
             System.Globalization.CultureInfo culture)
         {
-            // A null binding value yields the boolean false rather than a string; any other value
-            // becomes its ToString() text.
+            // A null binding value yields empty text; any other value becomes its ToString() text.
             if (value == null)
-                return false;
+                return string.Empty;
             else
             {
                 string Value = value.ToString();
@@ -25,9 +25,9 @@ namespace TormeLix.Views.HelpClass
             System.Globalization.CultureInfo culture)
         {
             string Value = (string)value;
-            // Empty or non-numeric text makes int.Parse throw, so ConvertBack succeeds only for
-            // whole-number text.
-            return int.Parse(Value);
+            // Empty or non-numeric text gives UnsetValue, so the binding leaves its source as it is.
+            int number;
+            return int.TryParse(Value, out number) ? number : DependencyProperty.UnsetValue;
         }
     }
 }
