@@ -4,8 +4,8 @@ using System.Windows.Input;
 namespace SetupUICommonStylesLib.Common
 {
     /// <summary>
-    /// ICommand that wraps a delegate. CanExecute always returns true, so bound controls always
-    /// stay enabled.
+    /// ICommand that wraps a delegate. CanExecute returns CanExecuteFunc's answer, or true when
+    /// none is set.
     /// </summary>
     public class DelegateCommand : ICommand
     {
@@ -18,9 +18,7 @@ namespace SetupUICommonStylesLib.Common
                 return true;
             }
 
-            this.CanExecuteFunc(parameter);
-
-            return true;
+            return this.CanExecuteFunc(parameter);
         }
 
         public void Execute(object parameter)
