@@ -144,6 +144,10 @@ namespace TormeLix.ViewModels.Common
 
                         if (!newMutex)
                         {
+                            // Only whether the name existed is needed, so the handle is closed
+                            // at once.
+                            m.Dispose();
+
                             // A match with no main window title is treated as a background process
                             // and killed. A match with a window makes the user close it, and setup
                             // quits.
@@ -188,7 +192,9 @@ namespace TormeLix.ViewModels.Common
                         else
                             m.ReleaseMutex();
 
-                        // Reached only when the mutex was newly created and then released.
+                        // Reached only when the mutex was newly created and then released; its
+                        // handle is closed here.
+                        m.Dispose();
                         Engine.Log(LogLevel.Verbose, procName + " Pass");
                     }
 
