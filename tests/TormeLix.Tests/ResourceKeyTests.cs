@@ -16,8 +16,8 @@ namespace TormeLix.Tests
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "TormeLix.sln")))
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            string setup = Path.Combine(root, "001_TormeLix", "src");
-            string library = Path.Combine(root, "002_SetupUICommonStylesLib", "src");
+            string setup = Path.Combine(root, "TormeLix", "src");
+            string library = Path.Combine(root, "SetupUICommonStylesLib", "src");
 
             // The library's five style files that Run merges, and the setup's language file.
             string run = File.ReadAllText(Path.Combine(setup, "ViewModels", "Common", "CustomBootstrapperApplication.cs"));
