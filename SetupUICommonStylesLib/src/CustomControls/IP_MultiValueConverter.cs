@@ -40,7 +40,7 @@ namespace SetupUICommonStylesLib.CustomControls
             if (values == null || values.Length != 7)
                 return false;
             //만약 자동인데 auto가 눌렸다고 신호가 온 경우, true
-            if ((NetspecifyType)values[0] == 0 && (NetspecifyType)values[1] == NetspecifyType.Auto)
+            if ((NetspecifyType)values[0] == NetspecifyType.Auto && (NetspecifyType)values[1] == NetspecifyType.Auto)
                 return true;
             // When both are Specify, [2] to [5] must be VALID, while [6] passes in any state
             // except INVALID.
@@ -56,7 +56,7 @@ namespace SetupUICommonStylesLib.CustomControls
                     return false;
             }
             // When [0] is Auto and [1] is Specify, only [5] and [6] are checked, by the same rule.
-            if ((NetspecifyType)values[0] == 0 && (NetspecifyType)values[1] == NetspecifyType.Specify)
+            if ((NetspecifyType)values[0] == NetspecifyType.Auto && (NetspecifyType)values[1] == NetspecifyType.Specify)
             {
                 if ((IpAddressViewModel.AddrStatus)values[5] == IpAddressViewModel.AddrStatus.VALID &&
                    (IpAddressViewModel.AddrStatus)values[6] != IpAddressViewModel.AddrStatus.INVALID)

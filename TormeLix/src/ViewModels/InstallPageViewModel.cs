@@ -241,7 +241,7 @@ namespace TormeLix.ViewModels
                     string title = (string)Application.Current.Resources["NotEnoughFreeSizeTitle"];
                     string any = (string)Application.Current.Resources["Know"];
                     var dialog = new AlertWindow();
-                    dialog.Owner = (Window)CustomBootstrapperApplication.mainWindow;
+                    dialog.Owner = CustomBootstrapperApplication.mainWindow;
                     dialog.DataContext = new AlertWindowViewModel(title, message, any, dialog);
                     dialog.ShowDialog();
                 }

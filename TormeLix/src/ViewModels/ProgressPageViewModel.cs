@@ -223,7 +223,7 @@ namespace TormeLix.ViewModels
             BootstrapperModel.LogMessage("PId:" + e.PackageId);
             CustomBootstrapperApplication.Dispatcher.Invoke(new Action(() => {
                 AlertWindow alertWindow = new AlertWindow();
-                alertWindow.Owner = (Window)CustomBootstrapperApplication.mainWindow;
+                alertWindow.Owner = CustomBootstrapperApplication.mainWindow;
                 alertWindow.DataContext = new AlertWindowViewModel(tip, errorDuringInstalling, cancel, retry,alertWindow);
                 if (alertWindow.ShowDialog() == true)
                 {
@@ -377,7 +377,7 @@ namespace TormeLix.ViewModels
             }
             else if (BootstrapperModel.FinalResult == 0)
             {
-                if ((uint)e.Restart != 0)
+                if (e.Restart != ApplyRestart.None)
                 {
                     ProgressPageViewModel.needReboot = true;
                 }
@@ -405,7 +405,7 @@ namespace TormeLix.ViewModels
                 }
                 else
                 {
-                    if (e.Restart == 0)
+                    if (e.Restart == ApplyRestart.None)
                     {
                         changeErrorTip.Invoke(BootstrapperModel.FinalResult, -1);
                     }

@@ -93,14 +93,14 @@ namespace TormeLix.ViewModels
                 string know = (string)Application.Current.Resources["Know"];
                 
                 AlertWindow alertWindow = new AlertWindow();
-                alertWindow.Owner = (Window)CustomBootstrapperApplication.mainWindow;
+                alertWindow.Owner = CustomBootstrapperApplication.mainWindow;
                 alertWindow.DataContext = new AlertWindowViewModel(tip, msg, know, alertWindow);
                 alertWindow.ShowDialog();
             }
             else
             {
                 AlertWindow alertWindow = new AlertWindow();
-                alertWindow.Owner = (Window)CustomBootstrapperApplication.mainWindow;
+                alertWindow.Owner = CustomBootstrapperApplication.mainWindow;
                 alertWindow.DataContext = new AlertWindowViewModel(tip, uninstallTip, cancel, confirm,alertWindow);
                 // The uninstall is planned only when the user confirms. The message is set first,
                 // so the progress page shows it from the start.
