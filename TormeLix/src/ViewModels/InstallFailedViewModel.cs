@@ -150,8 +150,7 @@ namespace TormeLix.ViewModels
                     // "True", the text bool.ToString gives.
                     if (errorCode == -2147023293)
                     {
-                        bool a = true;
-                        BootstrapperModel.SetBurnVariable("SetDeviceInstallDisabled", a.ToString());
+                        BootstrapperModel.SetBurnVariable("SetDeviceInstallDisabled", true.ToString());
                     }
                     // Retry plans the same action again, and Upgrade plans as Install. In
                     // Uninstall mode nothing is planned.

@@ -83,7 +83,6 @@ namespace TormeLix.ViewModels
         {
             BootstrapperModel.LogMessage("Begin Uninstall");
             List<Process> list = System.Diagnostics.Process.GetProcessesByName(SystemHelper.programName).ToList();
-            string versionInfo = (string)Application.Current.Resources["Brand"];
             
             // More than two running processes with the program's name block uninstalling with a
             // notice. Two or fewer go on to the confirmation.

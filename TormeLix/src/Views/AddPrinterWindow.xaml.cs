@@ -38,11 +38,7 @@ namespace TormeLix.Views
 
         private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            AssemblyName assemblyName = new AssemblyName(args.Name);
-            Assembly executingAssembly = null;
-
-
-            return executingAssembly;
+            return null;
         }
         #endregion
     }

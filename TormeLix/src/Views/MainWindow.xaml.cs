@@ -68,7 +68,6 @@ namespace TormeLix.Views
 
                         // The prior state is saved before switching to Suspend, so that declining
                         // the prompt restores it exactly.
-                        var currentState = InstallViewModel.GetViewModel().State;
                         InstallViewModel.GetViewModel().State = InstallState.Suspend;
                         AlertWindow alert = new AlertWindow();
                         alert.Owner = sender as Window;
@@ -84,7 +83,7 @@ namespace TormeLix.Views
                         }
                         else
                         {
-                            InstallViewModel.GetViewModel().State = currentState;
+                            InstallViewModel.GetViewModel().State = state;
                         }
 
                 }

@@ -70,8 +70,7 @@ namespace TormeLix.ViewModels.Common
             // Relative pack URIs passed to LoadComponent resolve against ResourceAssembly.
             if (Application.ResourceAssembly == null)
             {
-                Assembly assembly = typeof(CustomBootstrapperApplication).Assembly;
-                Application.ResourceAssembly = assembly;
+                Application.ResourceAssembly = typeof(CustomBootstrapperApplication).Assembly;
             }
 
             // Language strings must be merged before any resource string is read below.
@@ -402,7 +401,7 @@ namespace TormeLix.ViewModels.Common
                                 info.FileName = programInstallPath + @"/" + SystemHelper.programName + ".exe";
                                 info.Arguments = "";
                                 info.Verb = "runas";
-                                var pro = Process.Start(info);
+                                Process.Start(info);
                             }
                         }
                         catch (Exception ex)
@@ -603,7 +602,7 @@ namespace TormeLix.ViewModels.Common
                 // Languages/<programName>/zh-cn.xaml.
                 languageDictionary = Application.LoadComponent(new Uri(@"../../Views/Resources/Languages/" + SystemHelper.programName + "/" + LanguageFileName, UriKind.Relative)) as ResourceDictionary;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 try
                 {
@@ -612,7 +611,7 @@ namespace TormeLix.ViewModels.Common
                     System.Threading.Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
                     System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
                 }
-                catch (Exception fileEx)
+                catch (Exception)
                 {
                     // This last attempt is not caught, so a failure here propagates out of Run.
                     LanguageFileName = "zh-cn.xaml";

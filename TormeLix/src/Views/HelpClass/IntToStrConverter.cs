@@ -15,8 +15,7 @@ namespace TormeLix.Views.HelpClass
                 return string.Empty;
             else
             {
-                string Value = value.ToString();
-                return Value;
+                return value.ToString();
             }
         }
 
@@ -24,10 +23,9 @@ namespace TormeLix.Views.HelpClass
             object parameter,
             System.Globalization.CultureInfo culture)
         {
-            string Value = (string)value;
             // Empty or non-numeric text gives UnsetValue, so the binding leaves its source as it is.
             int number;
-            return int.TryParse(Value, out number) ? number : DependencyProperty.UnsetValue;
+            return int.TryParse((string)value, out number) ? number : DependencyProperty.UnsetValue;
         }
     }
 }
