@@ -239,10 +239,10 @@ namespace TormeLix.ViewModels
 
 
                     string title = (string)Application.Current.Resources["NotEnoughFreeSizeTitle"];
-                    string any = (string)Application.Current.Resources["Know"];
+                    string know = (string)Application.Current.Resources["Know"];
                     var dialog = new AlertWindow();
                     dialog.Owner = CustomBootstrapperApplication.mainWindow;
-                    dialog.DataContext = new AlertWindowViewModel(title, message, any, dialog);
+                    dialog.DataContext = new AlertWindowViewModel(title, message, know, dialog);
                     dialog.ShowDialog();
                 }
                 else

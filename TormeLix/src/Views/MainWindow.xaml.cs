@@ -73,10 +73,10 @@ namespace TormeLix.Views
                         alert.Owner = sender as Window;
                         alert.DataContext = new AlertWindowViewModel(tip, exitTip, cancel, confirm, alert);
 
-                        var b = alert.ShowDialog();
+                        var result = alert.ShowDialog();
                         // Only an explicit OK confirms. Closing the alert any other way returns
                         // false or null, and the install resumes.
-                        if (b.HasValue && b.Value)
+                        if (result.HasValue && result.Value)
                         {
                             InstallViewModel.GetViewModel().State = InstallState.Cancelled;
 

@@ -171,12 +171,12 @@ namespace TormeLix.ViewModels.Common
                             {
                                 pass = false;
 
-                                string exitMainProgress = Application.Current.Resources["PleaseExitMainProcess"] as string;
+                                string exitMainProcess = Application.Current.Resources["PleaseExitMainProcess"] as string;
 
                                 AlertWindow alertWindow = new AlertWindow();
 
                                 alertWindow.Owner = mainWindow;
-                                alertWindow.DataContext = new AlertWindowViewModel(tip, exitMainProgress, know, 0, alertWindow);
+                                alertWindow.DataContext = new AlertWindowViewModel(tip, exitMainProcess, know, 0, alertWindow);
                                 alertWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                                 alertWindow.ShowDialog();
 
@@ -246,13 +246,13 @@ namespace TormeLix.ViewModels.Common
                 // command-line argument.
                 string installFolder = SystemHelper.GetInstallFolderFromRegistry();
 
-                string[] ar = this.Command.GetCommandLineArgs();
+                string[] args = this.Command.GetCommandLineArgs();
 
                 if (string.IsNullOrEmpty(installFolder))
                 {
-                    if (ar != null && ar.Count() > 0)
+                    if (args != null && args.Count() > 0)
                     {
-                        installFolder = ar[0];
+                        installFolder = args[0];
                         Engine.Log(LogLevel.Standard, "Use current install path!!! " + installFolder);
                     }
                     else
@@ -307,13 +307,13 @@ namespace TormeLix.ViewModels.Common
 
                 string installFolder;
 
-                string[] ar = this.Command.GetCommandLineArgs();
+                string[] args = this.Command.GetCommandLineArgs();
 
-                if (ar != null && ar.Any())
+                if (args != null && args.Any())
                 {
                     // Quotes and a trailing backslash are stripped, e.g. "C:\App\" with quotes
                     // becomes C:\App.
-                    installFolder = (ar[0]).Trim('\"').TrimEnd('\\');
+                    installFolder = (args[0]).Trim('\"').TrimEnd('\\');
                     Engine.Log(LogLevel.Verbose, "CommandLine install folder: " + installFolder);
                 }
                 else
