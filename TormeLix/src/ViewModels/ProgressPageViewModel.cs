@@ -36,9 +36,9 @@ namespace TormeLix.ViewModels
         private string errorDuringInstalling = (string)Application.Current.Resources["ErrorDuringInstalling"];
 
         /// <summary>
-        /// Static multicast delegate that UninstallFailedViewModel instances add themselves to.
-        /// ApplyComplete calls Invoke on it whenever apply fails, so a subscriber must exist before
-        /// then, or Invoke on null throws NullReferenceException.
+        /// Static multicast delegate that InstallFailedViewModel and UninstallFailedViewModel
+        /// instances add themselves to. ApplyComplete calls Invoke on it whenever apply fails, so a
+        /// subscriber must exist before then, or Invoke on null throws NullReferenceException.
         /// </summary>
         public static ChangeErrorTipEventHandler changeErrorTip;
 
